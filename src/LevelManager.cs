@@ -41,6 +41,10 @@ public class LevelManager : MonoBehaviour {
 	// Level message (name)
 	public static string[] levelMessages = new string[50];
 	
+	public void Awake () {
+		maxKills = GameObject.FindGameObjectsWithTag("Enemy").Length;
+	}
+	
 	// Use this for initialization
 	public void Start () {
 		
