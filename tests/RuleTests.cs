@@ -8,6 +8,13 @@ using UnityEngine;
 using Xunit;
 
 public class RuleTests {
+    static void BlowUpABarrelAt(float x) {
+        Game.Start(5);
+        var barrel = Game.Find("Barrel");
+        barrel.transform.position = new Vector3(x, 0.5f, 7);
+        ((BarrelExplosion)barrel.GetComponent(typeof(BarrelExplosion))).Detonate(barrel.transform);
+    }
+
     [Fact]
     public void MultiKillBonusIsOnlyForMoreThanOneEnemy() {
         Game.Start(5);
@@ -17,10 +24,10 @@ public class RuleTests {
         Assert.Equal(1, LevelManager.numKills);
         Assert.Equal(100, LevelManager.score);
 
-        Game.Start(5);
-        var barrel = Game.Find("Barrel");
-        barrel.transform.position = new Vector3(-1.2f, 0.5f, 7);
-        ((BarrelExplosion)barrel.GetComponent(typeof(BarrelExplosion))).Detonate(barrel.transform);
+        BlowUpABarrelAt(-3.4f);
+        Assert.Equal(1, LevelManager.numKills);
+        Assert.Equal(100, LevelManager.score);
+        BlowUpABarrelAt(-1.2f);
         Assert.Equal(2, LevelManager.numKills);
         Assert.Equal(600, LevelManager.score);
     }
@@ -100,12 +107,14 @@ public class RuleTests {
         var health = Game.Get<PlayerHealth>("Player");
         var sounds = Game.Output(() => {
             health.PlayerDamage(30);
+            Game.Seconds(0.4f);
             health.PlayerDamage(30);
+            Game.Seconds(0.4f);
             health.PlayerDamage(30);
         });
         Assert.Single(sounds.Split('\n'), l => l.StartsWith("sound pain"));
         Assert.Equal(10, health.hitPoints);
-        Game.Seconds(1.1f);
+        Game.Seconds(0.3f);
         Assert.Contains("sound pain", Game.Output(() => health.PlayerDamage(30)));
         Assert.Equal(0, health.hitPoints);
         Assert.True(LevelManager.playerDied);
