@@ -137,6 +137,10 @@ public class JobTests {
         Assert.Equal(2, Game.Count("Ragdoll(Clone)"));
         Assert.Equal(6, PlayerPrefs.GetInt("lastlevel", 0));
         Assert.Contains("lastlevel=6", File.ReadAllText(Game.Prefs));
+        Game.Start(14);
+        Game.Tap(Game.ThrowAhead());
+        Game.Seconds(0.2f);
+        Assert.Contains(Engine.Objects(), o => o.name == "Spider Leg" && o.transform.position.y > 0.5f);
     }
 
     [Fact]
