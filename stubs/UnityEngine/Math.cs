@@ -34,10 +34,10 @@ namespace UnityEngine {
         }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+        internal static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+        internal static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -55,8 +55,8 @@ namespace UnityEngine {
         public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        internal static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+        internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
         public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
     }
@@ -88,20 +88,20 @@ namespace UnityEngine {
             return new Vector3(p.x, p.y, p.z);
         }
 
-        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+        internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis) {
+        internal static Quaternion AngleAxis(float angle, Vector3 axis) {
             var a = axis.normalized;
             var half = angle * Mathf.Deg2Rad / 2;
             var s = (float)Math.Sin(half);
             return new Quaternion(a.x * s, a.y * s, a.z * s, (float)Math.Cos(half));
         }
 
-        public static Quaternion Euler(float x, float y, float z) {
+        internal static Quaternion Euler(float x, float y, float z) {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, Vector3.forward);
         }
 
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+        internal static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
         public Vector3 eulerAngles {
             get {
@@ -174,7 +174,7 @@ namespace UnityEngine {
             this.height = height;
         }
 
-        public bool Contains(Vector2 point) {
+        internal bool Contains(Vector2 point) {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
 
@@ -182,7 +182,7 @@ namespace UnityEngine {
     }
 
     public static class Mathf {
-        public const float Deg2Rad = (float)(Math.PI / 180);
+        internal const float Deg2Rad = (float)(Math.PI / 180);
 
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }

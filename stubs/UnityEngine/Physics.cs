@@ -97,7 +97,8 @@ namespace UnityEngine {
     }
 
     public class Camera : Behaviour {
-        public float fieldOfView = 60;
+        // A vertical field of view of 60 degrees.
+        const float fieldOfView = 60;
 
         public static Camera main {
             get {
