@@ -56,13 +56,16 @@ static class Game {
 
     public static T Get<T>(string name) where T : Component { return (T)Find(name).GetComponent(typeof(T)); }
 
+    // A swipe, then a second for the grenade it throws to land.
+    public static GameObject Throw(float x1, float y1, float x2, float y2) {
+        Swipe(x1, y1, x2, y2);
+        Seconds(1);
+        return Engine.Objects().LastOrDefault(o => o.name == "Grenade(Clone)");
+    }
+
     // A grenade thrown from the bottom middle lands at (0, 6.9), among the first two zombies and
     // the crate of an early level.
-    public static GameObject ThrowAhead() {
-        Swipe(400, 470, 400, 250);
-        Seconds(1);
-        return Find("Grenade(Clone)");
-    }
+    public static GameObject ThrowAhead() { return Throw(400, 470, 400, 250); }
 
     public static string Output(Action play) {
         var output = new StringWriter();

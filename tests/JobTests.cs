@@ -107,9 +107,7 @@ public class JobTests {
         Game.Start(5);
         var barrel = Game.Find("Barrel");
         Assert.Equal(barrel.transform.position.y - 0.1f, Game.Find("Shadow(Clone)").transform.position.y, 2);
-        Game.Swipe(400, 470, 200, 280);
-        Game.Seconds(1);
-        Game.Tap(Game.Find("Grenade(Clone)"));
+        Game.Tap(Game.Throw(400, 470, 200, 280));
         Assert.True(barrel);
         Game.Seconds(1.2f);
         Assert.False(barrel);
@@ -157,9 +155,7 @@ public class JobTests {
     [Fact]
     public void APlayerCaughtInABlastDiesAndTheCameraSinks() {
         Game.Start(5);
-        Game.Swipe(400, 300, 400, 470);
-        Game.Seconds(1);
-        Game.Tap(Game.Find("Grenade(Clone)"));
+        Game.Tap(Game.Throw(400, 300, 400, 470));
         var health = Game.Get<PlayerHealth>("Player");
         Assert.Equal(0, health.hitPoints);
         Assert.True(LevelManager.playerDied);
@@ -205,9 +201,7 @@ public class JobTests {
         Game.Seconds(5.5f);
         Assert.Equal(1, Game.Count("Zombie(Clone)"));
         Assert.Equal(Game.Find("Grenade(Clone)").transform.position.z, Game.Find("Red Arrow(Clone)").transform.position.z);
-        Game.Swipe(400, 470, 300, 150);
-        Game.Seconds(1);
-        Game.Tap(Engine.Objects().Last(o => o.name == "Grenade(Clone)"));
+        Game.Tap(Game.Throw(400, 470, 300, 150));
         Game.Seconds(1.5f);
         Assert.Equal(3, LevelManager.tutorialStep);
         Game.Press("Continue");

@@ -18,9 +18,7 @@ public class RuleTests {
     [Fact]
     public void MultiKillBonusIsOnlyForMoreThanOneEnemy() {
         Game.Start(5);
-        Game.Swipe(400, 470, 200, 280);
-        Game.Seconds(1);
-        Game.Tap(Game.Find("Grenade(Clone)"));
+        Game.Tap(Game.Throw(400, 470, 200, 280));
         Assert.Equal(1, LevelManager.numKills);
         Assert.Equal(100, LevelManager.score);
 
