@@ -103,7 +103,7 @@ public class PlayerHealth : MonoBehaviour
 				{
 					this.hitPoints = 0;
 				}
-				int num = (int)UnityEngine.Random.Range(1f, 3f);
+				int num = UnityEngine.Random.Range(1, 4);
 				// At most one pain sound per second; a volume scale of 1 divided by the source
 				// volume cancels that volume, so the clip plays at full level.
 				if(this.lastSoundTime < Time.time)
@@ -157,9 +157,9 @@ public class PlayerHealth : MonoBehaviour
 				((Renderer)array[i]).enabled = false;
 				i++;
 			}
+			this.radar = GameObject.FindWithTag("Radar");
 			if(this.radar != null)
 			{
-				this.radar = GameObject.FindWithTag("Radar");
 				this.radar.gameObject.SetActiveRecursively(false);
 			}
 			Vector3 zero = Vector3.zero;

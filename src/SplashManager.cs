@@ -67,8 +67,8 @@ public class SplashManager : MonoBehaviour
 		int width = texture.texture.width;
 		int height1 = Screen.height;
 		int width1 = Screen.width;
-		int num = width1 / height1;
-		int num1 = width / height;
+		float num = (float)width1 / height1;
+		float num1 = (float)width / height;
 		float single = (float)0;
 		float single1 = (float)0;
 		if(num1 == num)
@@ -81,12 +81,12 @@ public class SplashManager : MonoBehaviour
 			if(num1 < num)
 			{
 				single = (float)height1;
-				single1 = (float)height1 * (width / height);
+				single1 = (float)height1 * ((float)width / height);
 			}
 			else
 			{
 				single1 = (float)width1;
-				single = single1 / (width / height);
+				single = single1 / ((float)width / height);
 			}
 		}
 		float single2 = width1 / 2 - single1 / 2f;

@@ -151,9 +151,12 @@ public class Tutorial : MonoBehaviour
 						GameObject.Instantiate(grenadePrefab, new Vector3(-1.3f, 1, 9), grenadePrefab.transform.rotation);
 						LevelManager.grenadesThrown++;
 					}
-					Vector3 grenadePosition = GameObject.FindWithTag("Grenade").transform.position;
-					grenadePosition.y += 0.6f;
-					redArrow.transform.position = grenadePosition;
+					GameObject grenade = GameObject.FindWithTag("Grenade");
+					if (grenade != null) {
+						Vector3 grenadePosition = grenade.transform.position;
+						grenadePosition.y += 0.6f;
+						redArrow.transform.position = grenadePosition;
+					}
 					GUI.skin = tutorialSkin;
 					messageX = Screen.width/2 - 250;
 					if (messageX<0) messageX = 5;

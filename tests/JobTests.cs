@@ -201,13 +201,17 @@ public class JobTests {
         Game.Seconds(5.5f);
         Assert.Equal(1, Game.Count("Zombie(Clone)"));
         Assert.Equal(Game.Find("Grenade(Clone)").transform.position.z, Game.Find("Red Arrow(Clone)").transform.position.z);
+        Game.Tap(Game.Find("Grenade(Clone)"));
+        Game.Seconds(1);
         Game.Tap(Game.Throw(400, 470, 300, 150));
         Game.Seconds(1.5f);
         Assert.Equal(3, LevelManager.tutorialStep);
         Game.Press("Continue");
         Game.Seconds(6);
         Assert.NotNull(Game.Shown("Touch grenade to detonate the barrel."));
-        Game.Tap(Engine.Objects().Last(o => o.name == "Grenade(Clone)"));
+        // Between the grenade's blast and the barrel's the step has no grenade left to point at.
+        Assert.DoesNotContain("Exception", Game.Output(() => { Game.Tap(Game.Find("Grenade(Clone)")); Game.Seconds(0.1f); }));
+        Assert.NotNull(Game.Shown("Touch grenade to detonate the barrel."));
         Game.Seconds(2.5f);
         Assert.NotNull(Game.Shown("Tutorial Completed"));
         Assert.Equal(5, PlayerPrefs.GetInt("lastlevel", 0));
