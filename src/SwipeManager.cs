@@ -44,7 +44,7 @@ public class SwipeManager : MonoBehaviour
 		this.swipeDistY = Screen.height / 2 * 0.25f;
 		this.msg = string.Empty;
 		this.rightPad = (GUITexture)GameObject.FindWithTag("RightPad").GetComponent(typeof(GUITexture));
-		((Behaviour)this.rightPad).enabled = false;
+		this.rightPad.enabled = false;
 		if(LevelManager.randomAction)
 		{
 			// Integer Random.Range excludes the maximum, so a randomised level gets between
@@ -71,21 +71,20 @@ public class SwipeManager : MonoBehaviour
 			{
 				if(LevelManager.tutorialStep != 4)
 				{
-					if((int)LevelManager.grenadesThrown < (int)LevelManager.maxGrenades)
+					if(LevelManager.grenadesThrown < LevelManager.maxGrenades)
 					{
 						if(!LevelManager.playerDied)
 						{
 							if(!LevelManager.isLevelCompleted())
 							{
 								Touch[] touchArray = Input.touches;
-								int num1 = (int)((Array)touchArray).Length;
 								// Only the first touch that begins or ends this frame decides the
 								// result, and one start position is shared by all fingers.
-								for(int num = (int)0; (int)num < (int)num1; num++)
+								for(int i = 0; i < touchArray.Length; i++)
 								{
-									if(touchArray[num].phase == TouchPhase.Began)
+									if(touchArray[i].phase == TouchPhase.Began)
 									{
-										this.firstTouchPos = touchArray[num].position;
+										this.firstTouchPos = touchArray[i].position;
 										this.lastTouchPos = this.firstTouchPos;
 										this.swipeX = false;
 										this.swipeY = false;
@@ -93,24 +92,24 @@ public class SwipeManager : MonoBehaviour
 									}
 									else
 									{
-										if(touchArray[num].phase == TouchPhase.Ended)
+										if(touchArray[i].phase == TouchPhase.Ended)
 										{
-											float single = Mathf.Abs(touchArray[num].position.x - this.firstTouchPos.x);
-											float single1 = Mathf.Abs(touchArray[num].position.y - this.firstTouchPos.y);
-											this.lastTouchPos = touchArray[num].position;
+											float distX = Mathf.Abs(touchArray[i].position.x - this.firstTouchPos.x);
+											float distY = Mathf.Abs(touchArray[i].position.y - this.firstTouchPos.y);
+											this.lastTouchPos = touchArray[i].position;
 											// Touches that began on the right pad are skipped, so
 											// the pad's input never counts as a swipe.
-											if((UnityEngine.Object)this.rightPad != (UnityEngine.Object)null && ((GUIElement)this.rightPad).HitTest((Vector3)this.firstTouchPos))
+											if(this.rightPad != null && this.rightPad.HitTest(this.firstTouchPos))
 											{
 												continue;
 											}
 											else
 											{
-												if((float)single > (float)this.swipeDistX)
+												if(distX > this.swipeDistX)
 												{
 													this.swipeX = true;
 												}
-												if((float)single1 > (float)this.swipeDistY)
+												if(distY > this.swipeDistY)
 												{
 													this.swipeY = true;
 												}
@@ -141,17 +140,15 @@ public class SwipeManager : MonoBehaviour
 			// 5 units away; the normalised direction between them is raised by 2% of their height
 			// difference and pushed with an impulse of 12, plus a torque about the negative x
 			// axis.
-			Vector3 vector3 = new Vector3(this.firstTouchPos.x, this.firstTouchPos.y, 0.5f);
-			Vector3 vector31 = new Vector3(this.lastTouchPos.x, this.lastTouchPos.y, 5f);
-			Ray ray = Camera.main.ScreenPointToRay(vector31);
-			Vector3 vector32 = Camera.main.ScreenToWorldPoint(vector3);
-			Vector3 vector33 = Camera.main.ScreenToWorldPoint(vector31);
-			GameObject gameObject = (GameObject)(UnityEngine.Object)UnityEngine.Object.Instantiate(this.grenadePrefab, vector32, Quaternion.identity);
-			Vector3 vector34 = vector33 - vector32;
-			vector34 = vector34.normalized;
-			vector34.y += (vector33.y - vector32.y) * 0.02f;
-			((Rigidbody)gameObject.rigidbody).AddTorque(Vector3.left * (float)100, ForceMode.Impulse);
-			((Rigidbody)gameObject.rigidbody).AddForce(vector34 * (float)12, ForceMode.Impulse);
+			Vector3 startScreenPos = new Vector3(this.firstTouchPos.x, this.firstTouchPos.y, 0.5f);
+			Vector3 endScreenPos = new Vector3(this.lastTouchPos.x, this.lastTouchPos.y, 5f);
+			Vector3 startPos = Camera.main.ScreenToWorldPoint(startScreenPos);
+			Vector3 endPos = Camera.main.ScreenToWorldPoint(endScreenPos);
+			GameObject grenade = (GameObject)Instantiate(this.grenadePrefab, startPos, Quaternion.identity);
+			Vector3 direction = (endPos - startPos).normalized;
+			direction.y += (endPos.y - startPos.y) * 0.02f;
+			grenade.rigidbody.AddTorque(Vector3.left * 100, ForceMode.Impulse);
+			grenade.rigidbody.AddForce(direction * 12, ForceMode.Impulse);
 			// Counted here and compared with maxGrenades in checkSwipe.
 			LevelManager.grenadesThrown += 1;
 		}

@@ -40,14 +40,13 @@ public class SwipeManagerBase : MonoBehaviour
 		// Stops at the first touch that began or ended this frame; an ended touch farther than a
 		// threshold from the last recorded start sets that axis, so 200 pixels across on a
 		// 1024-wide screen exceeds 128 and sets swipeX.
-		int num = (int)0;
+		int i = 0;
 		Touch[] touchArray = Input.touches;
-		int num1 = (int)((Array)touchArray).Length;
-		while((int)num < (int)num1)
+		while(i < touchArray.Length)
 		{
-			if(touchArray[num].phase == TouchPhase.Began)
+			if(touchArray[i].phase == TouchPhase.Began)
 			{
-				this.firstTouchPos = touchArray[num].position;
+				this.firstTouchPos = touchArray[i].position;
 				this.lastTouchPos = this.firstTouchPos;
 				this.swipeX = false;
 				this.swipeY = false;
@@ -55,23 +54,23 @@ public class SwipeManagerBase : MonoBehaviour
 			}
 			else
 			{
-				if(touchArray[num].phase == TouchPhase.Ended)
+				if(touchArray[i].phase == TouchPhase.Ended)
 				{
-					float single = Mathf.Abs(touchArray[num].position.x - this.firstTouchPos.x);
-					float single1 = Mathf.Abs(touchArray[num].position.y - this.firstTouchPos.y);
-					if((float)single > (float)this.swipeDistX)
+					float distX = Mathf.Abs(touchArray[i].position.x - this.firstTouchPos.x);
+					float distY = Mathf.Abs(touchArray[i].position.y - this.firstTouchPos.y);
+					if(distX > this.swipeDistX)
 					{
 						this.swipeX = true;
 					}
-					if((float)single1 > (float)this.swipeDistY)
+					if(distY > this.swipeDistY)
 					{
 						this.swipeY = true;
 					}
-					this.lastTouchPos = touchArray[num].position;
+					this.lastTouchPos = touchArray[i].position;
 					break;
 				}
 			}
-			num++;
+			i++;
 		}
 	}
 
