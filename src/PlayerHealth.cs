@@ -61,7 +61,7 @@ public class PlayerHealth : MonoBehaviour
 		this.dead = false;
 		this.maxHitPoints = this.hitPoints;
 		this.alpha = 0f;
-		this.standUpHeight = ((Component)Camera.main).transform.position.y;
+		this.standUpHeight = Camera.main.transform.position.y;
 		this.deadHeight = this.standUpHeight - 1.5f;
 	}
 
@@ -76,17 +76,17 @@ public class PlayerHealth : MonoBehaviour
 		this.alpha = this.time;
 		if(this.dead)
 		{
-			Quaternion quaternion = Quaternion.LookRotation(this.deadLookat - ((Component)Camera.main).transform.position);
+			Quaternion quaternion = Quaternion.LookRotation(this.deadLookat - Camera.main.transform.position);
 			// The camera sinks 0.6 units per second (60 × 0.01), so the 1.5-unit drop takes about
 			// 2.5 seconds, while its rotation eases toward deadLookat.
-			if(((Component)Camera.main).transform.position.y > this.deadHeight)
+			if(Camera.main.transform.position.y > this.deadHeight)
 			{
-				float y = ((Component)Camera.main).transform.position.y - Time.deltaTime * 60f * 0.01f;
-				Vector3 position = ((Component)Camera.main).transform.position;
+				float y = Camera.main.transform.position.y - Time.deltaTime * 60f * 0.01f;
+				Vector3 position = Camera.main.transform.position;
 				position.y = y;
-				((Component)Camera.main).transform.position = position;
+				Camera.main.transform.position = position;
 			}
-			((Component)Camera.main).transform.rotation = Quaternion.Slerp(((Component)Camera.main).transform.rotation, quaternion, Time.deltaTime * 2f);
+			Camera.main.transform.rotation = Quaternion.Slerp(Camera.main.transform.rotation, quaternion, Time.deltaTime * 2f);
 		}
 	}
 
@@ -94,42 +94,42 @@ public class PlayerHealth : MonoBehaviour
 	{
 		// Hits are ignored once hit points reach zero or the player is dead; the remainder is
 		// clamped at zero, so 100 points hit by 1000 damage end at 0 and trigger Die.
-		if((float)this.hitPoints > (float)0f)
+		if(this.hitPoints > 0)
 		{
 			if(!this.dead)
 			{
 				this.hitPoints -= damage;
-				if((float)this.hitPoints < (float)0f)
+				if(this.hitPoints < 0)
 				{
 					this.hitPoints = 0;
 				}
-				int num = UnityEngine.Random.Range(1, 4);
+				int painSound = UnityEngine.Random.Range(1, 4);
 				// At most one pain sound per second; a volume scale of 1 divided by the source
 				// volume cancels that volume, so the clip plays at full level.
 				if(this.lastSoundTime < Time.time)
 				{
-					if(num == 1)
+					if(painSound == 1)
 					{
-						((Component)this).audio.PlayOneShot(this.painSound1, 1f / ((Component)this).audio.volume);
+						this.audio.PlayOneShot(this.painSound1, 1f / this.audio.volume);
 					}
 					else
 					{
-						if(num == 2)
+						if(painSound == 2)
 						{
-							((Component)this).audio.PlayOneShot(this.painSound2, 1f / ((Component)this).audio.volume);
+							this.audio.PlayOneShot(this.painSound2, 1f / this.audio.volume);
 						}
 						else
 						{
-							if(num == 3)
+							if(painSound == 3)
 							{
-								((Component)this).audio.PlayOneShot(this.painSound3, 1f / ((Component)this).audio.volume);
+								this.audio.PlayOneShot(this.painSound3, 1f / this.audio.volume);
 							}
 						}
 					}
 					this.lastSoundTime = Time.time + 1f;
 				}
 				this.time = 2f;
-				if((float)this.hitPoints <= (float)0f)
+				if(this.hitPoints <= 0)
 				{
 					this.Die();
 				}
@@ -144,17 +144,15 @@ public class PlayerHealth : MonoBehaviour
 			this.dead = true;
 			if(this.die && this.deadReplacement)
 			{
-				AudioSource.PlayClipAtPoint(this.die, ((Component)this).transform.position);
+				AudioSource.PlayClipAtPoint(this.die, this.transform.position);
 			}
 			// Renderers are hidden rather than the object destroyed, so this component keeps
 			// running the death camera in Update.
-			Component[] components = ((Component)this).GetComponentsInChildren(typeof(Renderer));
-			Component[] array = components;
-			int i = (int)0;
-			int num = ((Array)array).Length;
-			while(i < num)
+			Component[] renderers = this.GetComponentsInChildren(typeof(Renderer));
+			int i = 0;
+			while(i < renderers.Length)
 			{
-				((Renderer)array[i]).enabled = false;
+				((Renderer)renderers[i]).enabled = false;
 				i++;
 			}
 			this.radar = GameObject.FindWithTag("Radar");
@@ -162,14 +160,14 @@ public class PlayerHealth : MonoBehaviour
 			{
 				this.radar.gameObject.SetActiveRecursively(false);
 			}
-			Vector3 zero = Vector3.zero;
+			Vector3 offset = Vector3.zero;
 			// Integer Random.Range excludes its maximum, so each offset is -2, -1, 0 or 1 and the
 			// camera looks at a point up to two units off the player's position on x and z.
-			zero.x = UnityEngine.Random.Range(-2, 2);
-			zero.z = UnityEngine.Random.Range(-2, 2);
-			zero.y = 0;
-			this.deadLookat = ((Component)this).transform.position + zero;
-			((Component)this).SendMessage("Die", SendMessageOptions.DontRequireReceiver);
+			offset.x = UnityEngine.Random.Range(-2, 2);
+			offset.z = UnityEngine.Random.Range(-2, 2);
+			offset.y = 0;
+			this.deadLookat = this.transform.position + offset;
+			this.SendMessage("Die", SendMessageOptions.DontRequireReceiver);
 			LevelManager.playerDied = true;
 		}
 	}
@@ -178,7 +176,7 @@ public class PlayerHealth : MonoBehaviour
 	{
 		// Drawn every GUI pass; with alpha at zero the damage texture is invisible.
 		GUI.color = new Color(1f, 1f, 1f, this.alpha);
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.damageTexture);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.damageTexture);
 	}
 
 	public virtual void Main()
