@@ -16,14 +16,14 @@ public class CameraWaypoint : MonoBehaviour {
 
     public void nextWaypoint() {
         var lookat = wayPoints[currentWaypoint].position;
-        var bug = lookat - transform.position;
+        var toWaypoint = lookat - transform.position;
         transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(lookat - transform.position), 0.2F * Time.deltaTime);
         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
         var speed = 0.2f;
         transform.position = transform.position + (transform.forward * speed * Time.deltaTime);
         // The distance is measured before this frame's move; once it is under 3 units, the next
         // waypoint becomes the target.
-        if (!(bug.magnitude >= 3)) currentWaypoint++;
+        if (!(toWaypoint.magnitude >= 3)) currentWaypoint++;
     }
 
     public void Update() {

@@ -52,9 +52,8 @@ public class LevelLoadFade : MonoBehaviour {
 	            guiTexture.color = temp;
 	            yield return null;
 	        }
-	        var lastlerp = 1;
 	        var last = guiTexture.color;
-	        last.a = lastlerp;
+	        last.a = 1;
 	        guiTexture.color = last;
 	        yield return null;
 	    }
@@ -80,8 +79,7 @@ public class LevelLoadFade : MonoBehaviour {
 	        yield return null;
 	    }
 	    var coltarget = guiTexture.color;
-	    float alpha = 0.0f;
-	    coltarget.a = alpha ;
+	    coltarget.a = 0.0f;
 	    guiTexture.color = coltarget;
 	    yield return null;
 	     

@@ -10,7 +10,7 @@ public class PlayerHud : MonoBehaviour
 {
 	public GUISkin HealthBar;
 
-	private PlayerHealth playerDamage;
+	private PlayerHealth playerHealth;
 
 	public PlayerHud()
 	{
@@ -18,7 +18,7 @@ public class PlayerHud : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.playerDamage = (PlayerHealth)((Component)((Component)this).transform).GetComponent(typeof(PlayerHealth));
+		this.playerHealth = (PlayerHealth)this.transform.GetComponent(typeof(PlayerHealth));
 	}
 
 	public virtual void Update()
@@ -30,8 +30,8 @@ public class PlayerHud : MonoBehaviour
 		GUI.skin = this.HealthBar;
 		// An empty label styled by the skin acts as the bar; 100 hit points give a 200-pixel bar
 		// 50 pixels above the screen bottom.
-		int num = this.playerDamage.hitPoints * 2;
-		GUI.Label(new Rect(10f, (float)(Screen.height - 50), (float)num, 30f), string.Empty);
+		int barWidth = this.playerHealth.hitPoints * 2;
+		GUI.Label(new Rect(10f, Screen.height - 50, barWidth, 30f), string.Empty);
 	}
 
 	public virtual void Main()

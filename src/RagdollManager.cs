@@ -24,7 +24,7 @@ public class RagdollManager : MonoBehaviour
 
 	public virtual void ExplosionForce(float force)
 	{
-		((Rigidbody)this.rigid).AddExplosionForce(force, LevelManager.lastExplosionPos, 2f, 3f, ForceMode.Impulse);
+		this.rigid.AddExplosionForce(force, LevelManager.lastExplosionPos, 2f, 3f, ForceMode.Impulse);
 	}
 
 	public virtual void Main()

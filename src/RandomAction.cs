@@ -17,10 +17,9 @@ public class RandomAction : MonoBehaviour
 	public virtual void Start()
 	{
 		LevelManager.randomAction = true;
-		int num = UnityEngine.Random.Range(37, 43);
-		Vector3 position = ((Component)this.barrels).transform.position;
-		position.x = num;
-		((Component)this.barrels).transform.position = position;
+		Vector3 position = this.barrels.position;
+		position.x = UnityEngine.Random.Range(37, 43);
+		this.barrels.position = position;
 	}
 
 	public virtual void Update()

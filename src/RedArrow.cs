@@ -18,7 +18,7 @@ public class RedArrow : MonoBehaviour
 
 	public virtual void Update()
 	{
-		((Component)this).transform.Rotate(Vector3.up, 60f * Time.deltaTime);
+		this.transform.Rotate(Vector3.up, 60f * Time.deltaTime);
 	}
 
 	public virtual void Main()

@@ -25,7 +25,7 @@ public class SpiderExplosionForce : MonoBehaviour
 	public virtual void ExplosionForce(float force)
 	{
 		// Only direct children are visited, and those without a rigidbody are passed over.
-		for(int i = (int)0; i < this.root.GetChildCount(); i++)
+		for(int i = 0; i < this.root.GetChildCount(); i++)
 		{
 			Transform child = this.root.GetChild(i);
 			if(child.rigidbody != null)

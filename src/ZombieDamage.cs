@@ -40,8 +40,7 @@ public class ZombieDamage : MonoBehaviour {
     }
 
     public void Replace() {
-        bool is_it_true = true;
-        if (deadReplacement && ShotHead == is_it_true) {
+        if (deadReplacement && ShotHead) {
             dead = (Rigidbody)Instantiate(deadReplacement2, GOPos.transform.position, GOPos.transform.rotation);
             dead.velocity = rigidbody.velocity;
             dead.angularVelocity = rigidbody.angularVelocity;
