@@ -41,9 +41,9 @@ public class SplashManager : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// -1 is the never-sleep value, keeping the screen on during the splashes.
-		Screen.sleepTimeout =- 1;
-		this.currentSplash = (int)0;
+		// Keeps the screen on during the splashes.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+		this.currentSplash = 0;
 		this.canUpdate = true;
 		// A 1×1 black texture stretched over the screen serves as the fade overlay; its z of 500
 		// above the splash's 400 keeps it drawn on top.
@@ -65,40 +65,35 @@ public class SplashManager : MonoBehaviour
 	{
 		int height = texture.texture.height;
 		int width = texture.texture.width;
-		int height1 = Screen.height;
-		int width1 = Screen.width;
-		float num = (float)width1 / height1;
-		float num1 = (float)width / height;
-		float single = (float)0;
-		float single1 = (float)0;
-		if(num1 == num)
+		int screenHeight = Screen.height;
+		int screenWidth = Screen.width;
+		float screenAspect = (float)screenWidth / screenHeight;
+		float textureAspect = (float)width / height;
+		float insetHeight = 0;
+		float insetWidth = 0;
+		if(textureAspect == screenAspect)
 		{
-			single = (float)height1;
-			single1 = (float)width1;
+			insetHeight = screenHeight;
+			insetWidth = screenWidth;
 		}
 		else
 		{
-			if(num1 < num)
+			if(textureAspect < screenAspect)
 			{
-				single = (float)height1;
-				single1 = (float)height1 * ((float)width / height);
+				insetHeight = screenHeight;
+				insetWidth = screenHeight * textureAspect;
 			}
 			else
 			{
-				single1 = (float)width1;
-				single = single1 / ((float)width / height);
+				insetWidth = screenWidth;
+				insetHeight = insetWidth / textureAspect;
 			}
 		}
-		float single2 = width1 / 2 - single1 / 2f;
-		texture.pixelInset = new Rect(single2, 0f, single1, single);
-		float width2 = -(texture.pixelInset.width / 2f);
-		Rect rect = texture.pixelInset;
-		rect.x = width2;
-		texture.pixelInset = rect;
-		float height2 = -(texture.pixelInset.height / 2f);
-		Rect rect1 = texture.pixelInset;
-		rect1.y = height2;
-		texture.pixelInset = rect1;
+		texture.pixelInset = new Rect(screenWidth / 2 - insetWidth / 2f, 0f, insetWidth, insetHeight);
+		Rect inset = texture.pixelInset;
+		inset.x = -(inset.width / 2f);
+		inset.y = -(inset.height / 2f);
+		texture.pixelInset = inset;
 	}
 
 	public virtual IEnumerator fadeAnim()
@@ -106,65 +101,60 @@ public class SplashManager : MonoBehaviour
 		// Cleared first so Update does not start a second coroutine on the following frames while
 		// this one runs.
 		this.canUpdate = false;
-		int num = (int)1;
 		Color color = this.fade.guiTexture.color;
-		color.a = (float)num;
+		color.a = 1;
 		this.fade.guiTexture.color = color;
-		float single = (float)0;
-		while((float)single < (float)this.fadeLength)
+		float time = 0;
+		while(time < this.fadeLength)
 		{
-			single += Time.deltaTime * this.fadeInSpeed;
+			time += Time.deltaTime * this.fadeInSpeed;
 			// The counter advances fadeInSpeed times faster than real time, so with the defaults
 			// (length 3, speed 5) the overlay goes from opaque to clear in 0.6 seconds.
-			float single1 = Mathf.InverseLerp((float)this.fadeLength, (float)0, (float)single);
 			Color color1 = this.fade.guiTexture.color;
-			color1.a = single1;
+			color1.a = Mathf.InverseLerp(this.fadeLength, 0, time);
 			this.fade.guiTexture.color = color1;
 			yield return null;
 		}
-		int num1 = (int)0;
 		Color color2 = this.fade.guiTexture.color;
-		color2.a = (float)num1;
+		color2.a = 0;
 		this.fade.guiTexture.color = color2;
 		yield return null;
-		single = (float)0;
+		time = 0;
 		// Holds the splash fully visible for waitLength seconds of real time, five by default.
-		while((float)single < (float)this.waitLength)
+		while(time < this.waitLength)
 		{
-			single += Time.deltaTime;
+			time += Time.deltaTime;
 			yield return null;
 		}
 		yield return null;
-		single = (float)0;
-		while((float)single < (float)this.fadeLength)
+		time = 0;
+		while(time < this.fadeLength)
 		{
-			single += Time.deltaTime * this.fadeOutSpeed;
+			time += Time.deltaTime * this.fadeOutSpeed;
 			// Mirror of the fade-in: alpha rises from 0 to 1, again in 0.6 seconds with the
 			// defaults.
-			float single2 = Mathf.InverseLerp((float)0, (float)this.fadeLength, (float)single);
 			Color color3 = this.fade.guiTexture.color;
-			color3.a = single2;
+			color3.a = Mathf.InverseLerp(0, this.fadeLength, time);
 			this.fade.guiTexture.color = color3;
 			yield return null;
 		}
-		int num2 = (int)1;
 		Color color4 = this.fade.guiTexture.color;
-		color4.a = (float)num2;
+		color4.a = 1;
 		this.fade.guiTexture.color = color4;
 		yield return null;
 		// With splashes left, the next texture is swapped in under the opaque overlay and the
 		// cycle restarts; after the last one the component disables itself and fades into level 1.
 		this.currentSplash = this.currentSplash + 1;
-		if((int)this.currentSplash < (int)((Array)this.splashes).Length)
+		if(this.currentSplash < this.splashes.Length)
 		{
 			this.splash.guiTexture.texture = this.splashes[this.currentSplash];
 			this.canUpdate = true;
 		}
 		else
 		{
-			this.currentSplash = (int)0;
+			this.currentSplash = 0;
 			this.canUpdate = false;
-			((Behaviour)this).enabled = false;
+			this.enabled = false;
 			LevelLoadFade.FadeAndLoadLevel(1, Color.black, 3f, false);
 		}
 	}
