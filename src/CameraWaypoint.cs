@@ -17,7 +17,7 @@ public class CameraWaypoint : MonoBehaviour {
     public void nextWaypoint() {
         var lookat = wayPoints[currentWaypoint].position;
         var toWaypoint = lookat - transform.position;
-        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(lookat - transform.position), 0.2F * Time.deltaTime);
+        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(toWaypoint), 0.2F * Time.deltaTime);
         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
         var speed = 0.2f;
         transform.position = transform.position + (transform.forward * speed * Time.deltaTime);
